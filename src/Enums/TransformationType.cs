@@ -1,0 +1,15 @@
+namespace BraroTec.ProcessingService.TaskDefinitions.Enums
+{
+    public enum TransformationType
+    {
+        /// <summary>
+        /// Explicit values are kept; ordering or reassigning them changes any stored or passed
+        /// numeric code.
+        /// </summary>
+        Bilinear = 8,
+        Affine = 6,
+        RigidBody = 3,
+        ScaledRotation = 4,
+        Translation = 2
+    }
+}
