@@ -29,8 +29,22 @@ namespace BraroTec.ProcessingService.TaskDefinitions
                 // prints as "slices 4-6".
                 return "Adding " +
                     (slicesFrom == slicesTo ? string.Format("slice {0} ", slicesFrom + 1) : string.Format("slices {0}-{1} ", slicesFrom + 1, slicesTo + 1))
-                    + string.Format(" of '{0}' into Amira's hybrid LDM file in folder '{1}'.", TileSetName, OutputDir);
+                    + string.Format("of '{0}' into Amira's hybrid LDM file in folder '{1}'.", TileSetName, OutputDir);
             }
+        }
+
+        /// <summary>
+        /// Reads the stitched images under the name StitchingAndStackRegistrationTaskParameters
+        /// writes them.
+        /// </summary>
+        protected override string GetInputImageFilename(int tileXIndex, int tileYIndex, int sliceIndex, string extension, int cutIndex, int energyIndex, int channelIndex = 0, int time = 0)
+        {
+            return StitchingImageFilenameFormatter.GetStitchedFileName(cutIndex, energyIndex) + extension;
+        }
+
+        protected override string GetOutputImageFilename(int tileXIndex, int tileYIndex, int sliceIndex, string extension, int cutIndex, int energyIndex, int channelIndex = 0, int time = 0)
+        {
+            return StitchingImageFilenameFormatter.GetStitchedFileName(cutIndex, energyIndex) + extension;
         }
 
         #endregion
