@@ -69,6 +69,27 @@ namespace TaskDefinitions.Tests
         }
 
         [Fact]
+        public void AThrowingConsumerDoesNotStopLaterItems()
+        {
+            using (var secondConsumed = new ManualResetEventSlim())
+            using (var queue = new AsyncProducerConsumerQueue<int>(item =>
+            {
+                if (item == 1)
+                {
+                    throw new InvalidOperationException("fails");
+                }
+
+                secondConsumed.Set();
+            }))
+            {
+                queue.Produce(1);
+                queue.Produce(2);
+
+                Assert.True(secondConsumed.Wait(Timeout));
+            }
+        }
+
+        [Fact]
         public void NullConsumerIsRefused()
         {
             Assert.Throws<ArgumentNullException>(() => new AsyncProducerConsumerQueue<int>(null));

@@ -68,12 +68,12 @@ namespace BraroTec.ProcessingService.TaskDefinitions.Utils
                     // last of a burst reaches the consumer.
                     if (!squashActions || queue.Count == 0)
                     {
-                        // An exception from the consumer other than cancellation escapes the loop
-                        // and ends the consuming thread.
+                        // An exception from the consumer is caught below, so the loop goes on
+                        // with the next item.
                         consumer(actionToExecute);
                     }
                 }
-                catch (OperationCanceledException)
+                catch (Exception)
                 {
                 }
             }
