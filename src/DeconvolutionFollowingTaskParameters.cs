@@ -28,8 +28,7 @@ namespace BraroTec.ProcessingService.TaskDefinitions
                 int sliceFirst, sliceLast;
                 GetInputSliceIndices(out sliceFirst, out sliceLast);
                 int affectedSlicesCount = sliceLast - sliceFirst + 1;
-                var result = Enumerable.Range(sliceFirst, affectedSlicesCount);
-                return result;
+                return Enumerable.Range(sliceFirst, affectedSlicesCount);
             }
         }
 
