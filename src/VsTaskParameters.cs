@@ -115,8 +115,8 @@ namespace BraroTec.ProcessingService.TaskDefinitions
 
         public static string GetCutNumberString(int cutIndex)
         {
-            var name = GetCutNumberFormatString(cutIndexArgumentIndex: 0);
-            return string.Format(name, cutIndex + 1);
+            var formatString = GetCutNumberFormatString(cutIndexArgumentIndex: 0);
+            return string.Format(formatString, cutIndex + 1);
         }
 
         /// <summary>
