@@ -9,6 +9,11 @@ namespace BraroTec.ProcessingService.TaskDefinitions.DataStructures
     /// <summary> 
     /// Represents an image stack in the Virtual Stack.
     /// </summary>
+    /// <remarks>
+    /// Invariant kept by Add, AddRange, Insert and InsertRange: sub-stacks are sorted and
+    /// strictly non-overlapping, which FirstSliceIndex, LastSliceIndex and the range checks
+    /// rely on.
+    /// </remarks>
     [KnownType(typeof(SubStack))]
     [CollectionDataContract(Name = "Stack", ItemName = "SubStack")]
     [DebuggerDisplay("{DebuggerDisplay,nq}")]
@@ -45,9 +50,7 @@ namespace BraroTec.ProcessingService.TaskDefinitions.DataStructures
         public int NumberOfSlicesIncludingGaps => (LastSliceIndex ?? -1) - (FirstSliceIndex ?? 0) + 1;
 
         /// <summary>
-        /// Invariant kept by Add, AddRange, Insert and InsertRange: sub-stacks are sorted and
-        /// strictly non-overlapping, which FirstSliceIndex, LastSliceIndex and the range checks
-        /// rely on.
+        /// The text the debugger shows for this stack, the same as ToString.
         /// </summary>
         [IgnoreDataMember]
         private string DebuggerDisplay => ToString();

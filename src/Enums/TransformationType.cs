@@ -1,11 +1,11 @@
 namespace BraroTec.ProcessingService.TaskDefinitions.Enums
 {
+    /// <summary>
+    /// Explicit values are kept; ordering or reassigning them changes any stored or passed
+    /// numeric code.
+    /// </summary>
     public enum TransformationType
     {
-        /// <summary>
-        /// Explicit values are kept; ordering or reassigning them changes any stored or passed
-        /// numeric code.
-        /// </summary>
         Bilinear = 8,
         Affine = 6,
         RigidBody = 3,
