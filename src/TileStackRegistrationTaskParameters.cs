@@ -41,8 +41,7 @@ namespace BraroTec.ProcessingService.TaskDefinitions
                 // Slices are laid out cut by cut, each cut holding NumberOfEnergies consecutive
                 // slices.
                 var firstSliceIndex = StackIndex.GetFirstEnergySliceIndex(CutIndex, NumberOfEnergies);
-                // With NumberOfEnergies = 3 and CutIndex = 2 this yields slices 6, 7 and 8,
-                // assuming the helper returns CutIndex * NumberOfEnergies.
+                // With NumberOfEnergies = 3 and CutIndex = 2 this yields slices 6, 7 and 8.
                 return Enumerable.Range(firstSliceIndex, NumberOfEnergies);
             }
         }

@@ -1,7 +1,7 @@
 namespace BraroTec.ProcessingService.TaskDefinitions.Enums
 {
     /// <summary>
-    /// The three last members are terminal states; a task leaves them never in this enum's order.
+    /// The last three members are terminal states.
     /// </summary>
     public enum TaskState
     {
